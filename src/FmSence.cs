@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using CustomControl;
-using MMAEIS音响设计软件;
 using GlobalPublic;
 using CustomEntity;
 using MMWindow;
 using ModuleInterface;
 using ModuleCreator;
 using WeifenLuo.WinFormsUI.Docking;
-using CustomTool;
 
 namespace MMSenceV2Moudle
 {
