@@ -103,6 +103,17 @@ namespace MMSenceV2Moudle.Tests
             Assert.Equal(expected, Tiles.Select(t => t.eSence));
         }
 
+        /// <summary>
+        /// Undo brings back the scenes as they were before the step, and redo as they were after it.
+        /// </summary>
+        private static void AssertUndoAndRedo(IEnumerable<ESence> before, IEnumerable<ESence> after)
+        {
+            HistoryRecordsCreator.Instance.Undo();
+            AssertSences(before);
+            HistoryRecordsCreator.Instance.Redo();
+            AssertSences(after);
+        }
+
         private static void ClickTile(SESence tile)
         {
             tile.OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
@@ -192,10 +203,7 @@ namespace MMSenceV2Moudle.Tests
 
             AssertSences(new ESence[0]);
             Assert.Null(Global.Project.CurrentSence);
-            HistoryRecordsCreator.Instance.Undo();
-            AssertSences(sences);
-            HistoryRecordsCreator.Instance.Redo();
-            AssertSences(new ESence[0]);
+            AssertUndoAndRedo(sences, new ESence[0]);
         }
 
         [Fact]
@@ -221,10 +229,7 @@ namespace MMSenceV2Moudle.Tests
 
             AssertSences(new ESence[0]);
             Assert.Null(Global.Project.CurrentSence);
-            HistoryRecordsCreator.Instance.Undo();
-            AssertSences(sences);
-            HistoryRecordsCreator.Instance.Redo();
-            AssertSences(new ESence[0]);
+            AssertUndoAndRedo(sences, new ESence[0]);
         }
 
         [Fact]
@@ -238,10 +243,7 @@ namespace MMSenceV2Moudle.Tests
 
             AssertSences(new[] { sences[1], sences[0], sences[2] });
             Assert.Equal(new[] { 0, 1, 2 }, Global.Project.Sences.Select(s => s.ZIndex));
-            HistoryRecordsCreator.Instance.Undo();
-            AssertSences(sences);
-            HistoryRecordsCreator.Instance.Redo();
-            AssertSences(new[] { sences[1], sences[0], sences[2] });
+            AssertUndoAndRedo(sences, new[] { sences[1], sences[0], sences[2] });
         }
 
         [Fact]

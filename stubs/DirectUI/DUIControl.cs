@@ -1,10 +1,9 @@
 // Stand-in for the DirectUI control library: a windowless control, drawn and given the mouse and
 // the keys by the WinForms control that hosts it (DUIHostControl).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using DirectUI.Collection;
 
 namespace DirectUI.Core
 {
@@ -247,64 +246,44 @@ namespace DirectUI.Core
         }
     }
 
-    public class DUIControlCollection : IEnumerable<DUIControl>
+    public class DUIControlCollection : ItemCollection<DUIControl, DUIControl>
     {
-        private readonly DUIControl owner;
-        private readonly List<DUIControl> controls = new List<DUIControl>();
-
-        public DUIControlCollection(DUIControl owner)
+        public DUIControlCollection(DUIControl owner) : base(owner)
         {
-            this.owner = owner;
         }
 
-        public int Count
+        public override void Add(DUIControl control)
         {
-            get { return controls.Count; }
+            Insert(Count, control);
         }
 
-        public DUIControl this[int index]
+        public override void Insert(int index, DUIControl control)
         {
-            get { return controls[index]; }
-        }
-
-        public void Add(DUIControl control)
-        {
-            Insert(controls.Count, control);
-        }
-
-        public void Insert(int index, DUIControl control)
-        {
-            controls.Insert(index, control);
+            base.Insert(index, control);
             control.Parent = owner;
             owner.LayoutDocked();
             owner.Invalidate();
         }
 
-        public void Remove(DUIControl control)
+        public override void Remove(DUIControl control)
         {
-            if (controls.Remove(control))
+            if (control.Parent == owner)
             {
+                base.Remove(control);
                 control.Parent = null;
                 owner.LayoutDocked();
                 owner.Invalidate();
             }
         }
 
-        public void Clear()
+        public override void Clear()
         {
-            controls.ForEach(c => c.Parent = null);
-            controls.Clear();
+            foreach (DUIControl control in this)
+            {
+                control.Parent = null;
+            }
+            base.Clear();
             owner.Invalidate();
-        }
-
-        public IEnumerator<DUIControl> GetEnumerator()
-        {
-            return controls.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 
