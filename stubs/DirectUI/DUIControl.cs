@@ -111,16 +111,19 @@ namespace DirectUI.Core
             }
         }
 
+        /// <summary>
+        /// The topmost parent, the one that a host holds.
+        /// </summary>
+        private DUIControl Root
+        {
+            get { return Parent == null ? this : Parent.Root; }
+        }
+
         public void Invalidate()
         {
-            DUIControl root = this;
-            while (root.Parent != null)
+            if (Root.Host != null)
             {
-                root = root.Parent;
-            }
-            if (root.Host != null)
-            {
-                root.Host.Invalidate();
+                Root.Host.Invalidate();
             }
         }
 
@@ -138,12 +141,7 @@ namespace DirectUI.Core
 
         public Point PointToScreen(Point point)
         {
-            DUIControl root = this;
-            while (root.Parent != null)
-            {
-                root = root.Parent;
-            }
-            return root.Host.PointToScreen(PointToHost(point));
+            return Root.Host.PointToScreen(PointToHost(point));
         }
 
         /// <summary>
