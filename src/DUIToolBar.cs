@@ -77,6 +77,7 @@ namespace MMSenceV2Moudle
                     DUIToolBarItem dTbi = CreatePalette(cd.Color);
                     dTbi.PerformClick();
                 }
+                cd.Dispose();
             });
             palette_Smol.BackgroundImage = palette_Smoll;
             this.DUIControls.Add(palette_Smol);

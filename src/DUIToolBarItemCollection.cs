@@ -62,8 +62,9 @@ namespace MMSenceV2Moudle
 
         public override void Clear()
         {
-            // Only tool items are removed from the owner, so any other controls stay.
-            owner.DUIControls.OfType<DUIToolBarItem>().ToList().ForEach(d => owner.DUIControls.Remove(d));
+            // Only this collection's items are removed from the owner, so the fixed buttons and any
+            // other controls stay.
+            this.ToList().ForEach(d => owner.DUIControls.Remove(d));
             base.Clear();
         }
     }

@@ -94,6 +94,7 @@ namespace MMSenceV2Moudle
                         IsLoop = true
                     };
                 }
+                ofd.Dispose();
 
             });
             stopVoice.MouseClick += ((s, e) =>

@@ -154,6 +154,7 @@ namespace MMSenceV2Moudle
                     });
                 }
             }
+            ofd.Dispose();
         }
 
         /// <summary>
@@ -273,6 +274,10 @@ namespace MMSenceV2Moudle
                 // below 0, after the deleted scene has been removed. If the deleted scene was at
                 // index 0, the new first scene is chosen.
                 SetCurrentSence(GetSESence(Global.Project.Sences[Math.Max(sESence.eSence.ZIndex - 1, 0)]));
+            }
+            else if (Global.Project.CurrentSence == sESence.eSence)
+            {
+                ClearCurrentSence();
             }
         }
 

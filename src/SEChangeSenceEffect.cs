@@ -88,10 +88,10 @@ namespace MMSenceV2Moudle
                     while (sizes.Count > 0)
                     {
                         // A character that would overflow the width closes the current line and is
-                        // retried on a fresh line. If a single character is wider than the tile,
-                        // the empty line never consumes it and the loop does not end.
+                        // retried on a fresh line. A character wider than the tile takes a line of
+                        // its own.
                         width += sizes[0].Width;
-                        if (width > this.Width)
+                        if (width > this.Width && temp != "")
                         {
                             newword.Add(temp);
                             temp = "";

@@ -258,7 +258,7 @@ namespace MMSenceV2Moudle.Tests
         }
 
         [Fact]
-        public void UndoCreate_OfTheCurrentScene_MakesTheOneBeforeItCurrent_RedoPutsItBack()
+        public void UndoCreate_OfTheCurrentScene_MakesTheOneBeforeItCurrent_RedoPutsItBack_UndoOfTheLastClearsIt()
         {
             List<ESence> sences = CreateSences(Color.Red, Color.Lime, Color.Blue);
 
@@ -269,6 +269,9 @@ namespace MMSenceV2Moudle.Tests
             HistoryRecordsCreator.Instance.Redo();
             AssertSences(sences);
             Assert.Same(sences[2], Global.Project.CurrentSence);
+            sences.ForEach(s => HistoryRecordsCreator.Instance.Undo());
+            AssertSences(new ESence[0]);
+            Assert.Null(Global.Project.CurrentSence);
         }
 
         [Fact]
@@ -292,6 +295,20 @@ namespace MMSenceV2Moudle.Tests
             Assert.Equal("推移", sences[0].EChangeSenceEffect.Text);
             Assert.Equal("推移", Tiles[0].changeSenceEffect.Text);
             Assert.Null(sences[1].EChangeSenceEffect);
+
+            // Hovered, a tile narrower than one character of the name still paints.
+            SEChangeSenceEffect narrow = Tiles[0].changeSenceEffect;
+            narrow.Width = 5;
+            narrow.OnMouseEnter(EventArgs.Empty);
+            using (Bitmap bitmap = new Bitmap(40, 40))
+            {
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    System.Threading.Thread paint = new System.Threading.Thread(() => narrow.OnPaint(new PaintEventArgs(graphics, new Rectangle(0, 0, 40, 40)))) { IsBackground = true };
+                    paint.Start();
+                    Assert.True(paint.Join(5000));
+                }
+            }
         }
 
         [Fact]
