@@ -162,9 +162,6 @@ namespace MMSenceV2Moudle
         /// </summary>
         public void CreateSence(string senceImagePath)
         {
-            // This value is captured but never read afterwards.
-            ESence lastSelectedESence = Global.Project.CurrentSence;
-
             SESence sESence = SESence.LoadFromPath(senceImagePath);
             this.CreateSence(sESence);
             // The undo and redo entries hold the same SESence object, so undo followed by redo
@@ -247,13 +244,13 @@ namespace MMSenceV2Moudle
             // untouched.
             if (sence != Global.Project.CurrentSence)
             {
-                ESence laseCurrentSence = Global.Project.CurrentSence;
+                ESence lastCurrentSence = Global.Project.CurrentSence;
                 this.SetCurrentSence(GetSESence(sence));
                 HistoryRecordsCreator.Instance.CreateUndoOperate("选择场景", () =>
                 {
                     // If there was no previous scene, GetSESence returns null, and undo clears the
                     // selection.
-                    this.SetCurrentSence(GetSESence(laseCurrentSence));
+                    this.SetCurrentSence(GetSESence(lastCurrentSence));
                 });
                 HistoryRecordsCreator.Instance.CreateRedoAction(() =>
                 {
@@ -404,20 +401,20 @@ namespace MMSenceV2Moudle
         /// <summary>
         /// 移动场景位置
         /// </summary>
-        /// <param name="formIndex"></param>
+        /// <param name="fromIndex"></param>
         /// <param name="toIndex"></param>
-        public void MoveSence(int formIndex, int toIndex)
+        public void MoveSence(int fromIndex, int toIndex)
         {
-            senceEditor1.SEProject.SESences.Move(formIndex, toIndex);
+            senceEditor1.SEProject.SESences.Move(fromIndex, toIndex);
             // This entry is labelled with the same text as a selection step. Undo performs the
-            // reverse move, from toIndex back to formIndex.
+            // reverse move, from toIndex back to fromIndex.
             HistoryRecordsCreator.Instance.CreateUndoOperate("选择场景", () =>
             {
-                senceEditor1.SEProject.SESences.Move(toIndex, formIndex);
+                senceEditor1.SEProject.SESences.Move(toIndex, fromIndex);
             });
             HistoryRecordsCreator.Instance.CreateRedoAction(() =>
             {
-                senceEditor1.SEProject.SESences.Move(formIndex, toIndex);
+                senceEditor1.SEProject.SESences.Move(fromIndex, toIndex);
             });
         }
 
@@ -445,7 +442,7 @@ namespace MMSenceV2Moudle
         }
         #endregion
 
-        #region ISenceFunc接口实现
+        #region INoticePlugin接口实现
         public void Loaded()
         {
             // The back-reference must be set before Load, because the editor calls back into this
@@ -496,7 +493,7 @@ namespace MMSenceV2Moudle
         }
         #endregion
 
-        #region IMenuModule接口实现
+        #region IMenuPlugin接口实现
 
         /// <summary>
         /// 菜单名
