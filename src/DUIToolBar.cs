@@ -45,42 +45,41 @@ namespace MMSenceV2Moudle
 
             this.Border.BorderWidth = 0;
             items = new DUIToolBarItemCollection(this);
-            DUIToolBarItem excelimg = new DUIToolBarItem();
-            excelimg.ToolTip = "导入场景";
-            excelimg.X = space;
-            excelimg.Y = space;
-            excelimg.Height = this.Height - space * 2;
-            excelimg.Width = this.Height - space * 2;
-            excelimg.Click += ((s, e) =>
+            DUIToolBarItem importSence = new DUIToolBarItem();
+            importSence.ToolTip = "导入场景";
+            importSence.X = space;
+            importSence.Y = space;
+            importSence.Height = this.Height - space * 2;
+            importSence.Width = this.Height - space * 2;
+            importSence.Click += ((s, e) =>
             {
                 ModuleCreator.SenceCreator.Instance.ImportSence();
             });
-            excelimg.BackgroundImage = addSence;
-            this.DUIControls.Add(excelimg);
+            importSence.BackgroundImage = addSence;
+            this.DUIControls.Add(importSence);
 
 
-            DUIToolBarItem palette_Smol = new DUIToolBarItem();
-            palette_Smol.ToolTip = "添加纯色场景";
+            DUIToolBarItem addColorSence = new DUIToolBarItem();
+            addColorSence.ToolTip = "添加纯色场景";
             // X equals the height (20), which puts it one 16-pixel button plus gaps after the
             // import button.
-            palette_Smol.X = this.Height;
-            palette_Smol.Y = space;
-            palette_Smol.Height = this.Height - space * 2;
-            palette_Smol.Width = this.Height - space * 2;
-            palette_Smol.Click += ((s, e) =>
+            addColorSence.X = this.Height;
+            addColorSence.Y = space;
+            addColorSence.Height = this.Height - space * 2;
+            addColorSence.Width = this.Height - space * 2;
+            addColorSence.Click += ((s, e) =>
             {
                 ColorDialog cd = new ColorDialog();
                 if (cd.ShowDialog() == DialogResult.OK)
                 {
                     // A picked colour is turned into a swatch and clicked at once, so it follows
                     // the same save-and-create path as an existing swatch.
-                    DUIToolBarItem dTbi = CreatePalette(cd.Color);
-                    dTbi.PerformClick();
+                    CreatePalette(cd.Color).PerformClick();
                 }
                 cd.Dispose();
             });
-            palette_Smol.BackgroundImage = palette_Smoll;
-            this.DUIControls.Add(palette_Smol);
+            addColorSence.BackgroundImage = palette_Smoll;
+            this.DUIControls.Add(addColorSence);
 
             LoadUsefulPalette();
         }
@@ -125,7 +124,7 @@ namespace MMSenceV2Moudle
                 // The image is the size of the project resolution, filled entirely with the swatch
                 // colour.
                 Size size = Global.Project.Resolution.Size;
-                using (var bmp = new Bitmap(size.Width, Global.Project.Resolution.Size.Height))
+                using (var bmp = new Bitmap(size.Width, size.Height))
                 {
                     using (var g = Graphics.FromImage(bmp))
                     {
