@@ -79,22 +79,22 @@ namespace MMSenceV2Moudle
 
         private void ResetPosition()
         {
-            // vcount is the number of tiles per row, and it is at least 1. Example: a client width
-            // of 226 gives (226-5)/(50+5) = 4 columns.
-            var vcount = (this.ClientRectangle.Width - space) >= (this.effectSize.Width + this.space) ? (this.ClientRectangle.Width - space) / (this.effectSize.Width + this.space) : 1;
-            var hcount = 0; var beginY = 0;
+            // columns is the number of tiles per row, and it is at least 1. Example: a client
+            // width of 226 gives (226-5)/(50+5) = 4 columns.
+            var columns = (this.ClientRectangle.Width - space) >= (this.effectSize.Width + this.space) ? (this.ClientRectangle.Width - space) / (this.effectSize.Width + this.space) : 1;
+            var column = 0; var row = 0;
             for (var i = 0; i < this.DUIControls.Count; i++)
             {
                 // Tile positions step by 55 px with a 5 px margin. Column 2 sits at x = 2*50 + 5*3
                 // = 115.
-                this.DUIControls[i].X = hcount * effectSize.Width + space * (hcount + 1);
-                this.DUIControls[i].Y = beginY * effectSize.Height + space * (beginY + 1);
-                if (hcount < vcount - 1)
-                    hcount++;
+                this.DUIControls[i].X = column * effectSize.Width + space * (column + 1);
+                this.DUIControls[i].Y = row * effectSize.Height + space * (row + 1);
+                if (column < columns - 1)
+                    column++;
                 else
                 {
-                    hcount = 0;
-                    beginY++;
+                    column = 0;
+                    row++;
                 }
             }
         }

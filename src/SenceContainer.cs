@@ -114,8 +114,7 @@ namespace MMSenceV2Moudle
                 if (FmChangeSenceEffectSelect.Instance.ShowDialog() == DialogResult.OK)
                 {
                     // With no scenes selected, the dialog still appears but nothing changes.
-                    var SelectSences = senceContainer.SenceEditor.SEProject.SESences.SelectedSESences;
-                    SelectSences.ForEach(se =>
+                    senceContainer.SenceEditor.SEProject.SESences.SelectedSESences.ForEach(se =>
                     {
                         se.eSence.EChangeSenceEffect = FmChangeSenceEffectSelect.Instance.SelectEChangeSenceEffect;
                         se.changeSenceEffect.LoadFromEChangeSenceEffect(se.eSence.EChangeSenceEffect);
